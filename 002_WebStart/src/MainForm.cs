@@ -141,7 +141,7 @@ namespace WebStart
 
 			SetStatus("Shuting down");
 
-			Close();
+			Helper.InvokeInControlsThread(this, new MethodInvoker(Close));
 		}
 
 		void DownloadFile(string filePath)
@@ -210,7 +210,7 @@ namespace WebStart
 
 		private void SetStatus( string text )
 		{
-			labelStatus.Text = text;
+			Helper.InvokeInControlsThread(labelStatus, (MethodInvoker)delegate { labelStatus.Text = text; });
 		}
 
 		private void MainForm_Load(object sender, System.EventArgs e)
