@@ -28,6 +28,7 @@ namespace BrivoNia.Core
         static private string DATABASE = "\\BrivoNia.db";
         static private MainApp appInstance = null;
         static private Mutex instanceMutex = null;
+        static private FileStream instanceLock = null;
 
         private string appPath;
         private TrayForm trayForm;
@@ -46,7 +47,7 @@ namespace BrivoNia.Core
             Assembly assembly = typeof(MainApp).Assembly;
             // Keeps everything before the last backslash, so "C:\Apps\BrivoNia.exe" becomes
             // "C:\Apps".
-            this.appPath = assembly.Location.Substring(0, assembly.Location.LastIndexOf("\\"));
+            this.appPath = assembly.Location.Substring(0, assembly.Location.LastIndexOf(Path.DirectorySeparatorChar));
 		}
 
         /// <summary>
@@ -213,7 +214,7 @@ namespace BrivoNia.Core
         /// </summary>
         public void ShowBrowserForm(string url)
         {
-            if (this.browserForm == null)
+            if (this.browserForm == null || this.browserForm.IsDisposed)
             {
                 if (url == null)
                 {
@@ -395,6 +396,9 @@ namespace BrivoNia.Core
             {
                 // Don't allow another process with the same name to execute
                 instanceMutex = new Mutex(false, Constants.APP_TITLE);
+                // Mono's named mutex holds only inside one process: a locked file keeps other copies out.
+                instanceLock = new FileStream(Path.Combine(Path.GetTempPath(), Constants.APP_TITLE + ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                try { instanceLock.Lock(0, 1); } catch (IOException) { return; }
                 
                 // A zero timeout returns at once. When another copy holds the mutex, Main returns
                 // without showing anything.

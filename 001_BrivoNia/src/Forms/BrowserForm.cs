@@ -1297,6 +1297,10 @@ namespace BrivoNia.Forms
             this.fswFavorites.EnableRaisingEvents = true;
             this.fswFavorites.IncludeSubdirectories = true;
             this.fswFavorites.SynchronizingObject = this;
+            this.fswFavorites.Created += new System.IO.FileSystemEventHandler(this.fswFavorites_Created);
+            this.fswFavorites.Deleted += new System.IO.FileSystemEventHandler(this.fswFavorites_Deleted);
+            this.fswFavorites.Renamed += new System.IO.RenamedEventHandler(this.fswFavorites_Renamed);
+            this.fswFavorites.Changed += new System.IO.FileSystemEventHandler(this.fswFavorites_Changed);
             // 
             // statusBar
             // 

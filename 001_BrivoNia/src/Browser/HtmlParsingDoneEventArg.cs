@@ -1,0 +1,6 @@
+using System;
+
+namespace BrivoNia.Browser
+{
+	public class HtmlParsingDoneEventArg : EventArgs { }
+}

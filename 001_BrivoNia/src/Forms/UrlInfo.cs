@@ -1,0 +1,4 @@
+namespace BrivoNia.Forms
+{
+	internal class UrlInfo { }
+}
