@@ -15,6 +15,19 @@ using Skybound.Rebar;
 
 namespace Tests.Browser
 {
+	/// <summary>Stops the site stand-in that the browser tests started, once the collection is done.</summary>
+	[Xunit.CollectionDefinition("MainApp")]
+	public class MainAppCollection : Xunit.ICollectionFixture<MainAppCollection>, IDisposable
+	{
+		public static Process Site;
+
+		public void Dispose()
+		{
+			if (Site != null)
+				Site.Kill();
+		}
+	}
+
 	/// <summary>
 	/// Runs BrowserForm on one UI thread with a message loop, opened through MainApp.ShowBrowserForm,
 	/// with two local pages and the site stand-in on 127.0.0.1:8702 (started here when not running).
@@ -41,8 +54,7 @@ namespace Tests.Browser
 				while (!Directory.Exists(Path.Combine(root, "stubs")))
 					root = Path.GetDirectoryName(root);
 				string bin = Directory.GetFiles(Path.Combine(root, "stubs", "SiteServer", "bin"), "SiteServer.exe", SearchOption.AllDirectories)[0];
-				var site = Process.Start(new ProcessStartInfo("mono", "\"" + bin + "\" 8702 members.xml") { WorkingDirectory = Path.GetDirectoryName(bin), UseShellExecute = false });
-				AppDomain.CurrentDomain.ProcessExit += (s, e) => site.Kill();
+				MainAppCollection.Site = Process.Start(new ProcessStartInfo("mono", "\"" + bin + "\" 8702 members.xml") { WorkingDirectory = Path.GetDirectoryName(bin), UseShellExecute = false, RedirectStandardOutput = true });
 				Thread.Sleep(2000);
 			}
 		}
