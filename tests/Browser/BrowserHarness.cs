@@ -50,10 +50,7 @@ namespace Tests.Browser
 			try { new WebClient().DownloadString(Site); }
 			catch (WebException)
 			{
-				string root = AppDomain.CurrentDomain.BaseDirectory;
-				while (!Directory.Exists(Path.Combine(root, "stubs")))
-					root = Path.GetDirectoryName(root);
-				string bin = Directory.GetFiles(Path.Combine(root, "stubs", "SiteServer", "bin"), "SiteServer.exe", SearchOption.AllDirectories)[0];
+				string bin = Tests.Messenger.SiteFixture.Exe();
 				MainAppCollection.Site = Process.Start(new ProcessStartInfo("mono", "\"" + bin + "\" 8702 members.xml") { WorkingDirectory = Path.GetDirectoryName(bin), UseShellExecute = false, RedirectStandardOutput = true });
 				Thread.Sleep(2000);
 			}

@@ -31,14 +31,20 @@ namespace Tests.Messenger
 			int port = ((IPEndPoint)free.LocalEndpoint).Port;
 			free.Stop();
 			Point(port);
-			string root = Dir;
-			while(!File.Exists(Path.Combine(root, "BrivoNia.slnx")))
-				root = Path.GetDirectoryName(root.TrimEnd('/'));
-			string exe = Directory.GetFiles(Path.Combine(root, "stubs/SiteServer/bin"), "SiteServer.exe", SearchOption.AllDirectories)[0];
+			string exe = Exe();
 			server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " members.xml") { UseShellExecute = false, RedirectStandardOutput = true });
 			server.OutputDataReceived += (s, e) => { lock(Output) Output.Add(e.Data); };
 			server.BeginOutputReadLine();
 			Jobs.Wait(() => { lock(Output) return Output.Count > 0; });
+		}
+
+		/// <summary>The built site stand-in, found from the test run's folder up.</summary>
+		internal static string Exe()
+		{
+			string root = Dir;
+			while(!File.Exists(Path.Combine(root, "BrivoNia.slnx")))
+				root = Path.GetDirectoryName(root.TrimEnd('/'));
+			return Directory.GetFiles(Path.Combine(root, "stubs/SiteServer/bin"), "SiteServer.exe", SearchOption.AllDirectories)[0];
 		}
 
 		static void Point(int port)

@@ -45,7 +45,7 @@ namespace BrivoNia.Core
         private MainApp()
 		{
             Assembly assembly = typeof(MainApp).Assembly;
-            // Keeps everything before the last backslash, so "C:\Apps\BrivoNia.exe" becomes
+            // Keeps everything before the last directory separator, so "C:\Apps\BrivoNia.exe" becomes
             // "C:\Apps".
             this.appPath = assembly.Location.Substring(0, assembly.Location.LastIndexOf(Path.DirectorySeparatorChar));
 		}
