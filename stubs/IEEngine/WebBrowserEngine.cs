@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Net;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -30,6 +31,7 @@ namespace IEEngine
 	public class WebBrowserEngine : RichTextBox
 	{
 		const int NewEntry = 2;
+		const int INTERNET_OPTION_CONNECTED_STATE = 50, INTERNET_STATE_DISCONNECTED_BY_USER = 0x10;
 		static readonly Regex TagRegex = new Regex(@"<!--.*?-->|<(/?)([a-zA-Z0-9]+)([^>]*)>", RegexOptions.Singleline);
 		static readonly Regex BlockRegex = new Regex("^(p|div|br|tr|li|h[1-6]|table|ul|ol|form|title|hr)$");
 		static readonly float[] FontSizes = { 7, 8, 9, 11, 13 };
@@ -49,12 +51,17 @@ namespace IEEngine
 		int travelPos = -1, loadId, printPos, zoom = 2;
 		string title = "", source = "", location = "about:blank";
 		HttpWebRequest request;
-		Anchor lastLink;
+		Anchor lastLink, hoverLink;
+
+		// The process-wide connected state that Work Offline sets (WinINet).
+		[DllImport("wininet.dll")]
+		static extern bool InternetQueryOption(int hInternet, int dwOption, ref int lpBuffer, ref int lpdwBufferLength);
 
 		public WebBrowserEngine()
 		{
 			ui = SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
 			ReadOnly = true;
+			HideSelection = false;
 			BackColor = SystemColors.Window;
 			Font = new Font(Font.FontFamily, FontSizes[zoom]);
 			defaultMenu.MenuItems.Add("&Copy", (s, e) => Copy());
@@ -88,7 +95,7 @@ namespace IEEngine
 		public void GoBack() { if (CanGoBack) Load(travelLog[travelPos - 1], -1); }
 		public void GoForward() { if (CanGoForward) Load(travelLog[travelPos + 1], 1); }
 		public void GoHome() { Navigate(HomePage); }
-		public override void Refresh() { Load(location, 0); }
+		public new void Refresh() { Load(location, 0); }
 
 		public void Stop()
 		{
@@ -149,6 +156,10 @@ namespace IEEngine
 				return File.ReadAllText(uri.LocalPath);
 			if (uri.Scheme != "http" && uri.Scheme != "https")
 				throw new NotSupportedException("The address " + url + " cannot be opened here.");
+			int state = 0, size = 4;
+			InternetQueryOption(0, INTERNET_OPTION_CONNECTED_STATE, ref state, ref size);
+			if ((state & INTERNET_STATE_DISCONNECTED_BY_USER) != 0)
+				throw new WebException("The browser is working offline.");
 			request = (HttpWebRequest)WebRequest.Create(uri);
 			using (var response = request.GetResponse())
 			{
@@ -264,6 +275,27 @@ namespace IEEngine
 			return links.Find(l => i >= l.Start && i < l.Start + l.Length);
 		}
 
+		// The address of the link under the mouse is the status text while the mouse is over it.
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+			Hover(LinkAt(e.Location));
+		}
+
+		protected override void OnMouseLeave(EventArgs e)
+		{
+			base.OnMouseLeave(e);
+			Hover(null);
+		}
+
+		void Hover(Anchor link)
+		{
+			if (link == hoverLink)
+				return;
+			hoverLink = link;
+			if (StatusTextChange != null) StatusTextChange(link == null ? "" : link.href);
+		}
+
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp(e);
@@ -359,9 +391,17 @@ namespace IEEngine
 		{
 			if (lastLink == null)
 				return;
-			using (var dialog = new SaveFileDialog { FileName = Path.GetFileName(new Uri(lastLink.href).LocalPath), Title = "Save As" })
+			string url = lastLink.href;
+			using (var dialog = new SaveFileDialog { FileName = Path.GetFileName(new Uri(url).LocalPath), Title = "Save As" })
 				if (dialog.ShowDialog(this) == DialogResult.OK)
-					new WebClient().DownloadFileAsync(new Uri(lastLink.href), dialog.FileName);
+				{
+					string file = dialog.FileName;
+					ThreadPool.QueueUserWorkItem(_ =>
+					{
+						try { using (var client = new WebClient()) client.DownloadFile(url, file); }
+						catch (Exception ex) { ui.Post(x => MessageBox.Show(this, ex.Message, "Save As"), null); }
+					});
+				}
 		}
 
 		public void CopyLinkAddress()

@@ -1,4 +1,4 @@
-/* Stand-in for the Windows wininet.dll/urlmon.dll calls BrowserForm makes: a process-wide connected state and the feature switch. */
+/* Stand-in for the Windows wininet.dll/urlmon.dll calls of BrowserForm and the IE engine stand-in: a process-wide connected state and the feature switch. */
 #include <string.h>
 
 #define INTERNET_OPTION_CONNECTED_STATE 50

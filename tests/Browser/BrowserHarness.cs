@@ -45,7 +45,7 @@ namespace Tests.Browser
 		static BrowserHarness()
 		{
 			Directory.CreateDirectory(Dir);
-			File.WriteAllText(Page1, "<html><head><title>One</title></head><body><p>First page <a href=\"two.html\">to two</a> end</p></body></html>");
+			File.WriteAllText(Page1, "<html><head><title>One</title></head><body><p>First page <a href=\"two.html\">to two</a> end <a href=\"" + Site + "login\">to the site</a> <a href=\"http://127.0.0.1:1/\">dead link</a></p></body></html>");
 			File.WriteAllText(Page2, "<html><head><title>Two</title></head><body>Second page</body></html>");
 			try { new WebClient().DownloadString(Site); }
 			catch (WebException)

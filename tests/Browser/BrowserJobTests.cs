@@ -20,13 +20,13 @@ namespace Tests.Browser
 		static string Status(BrowserHarness h) { return Ui(() => h.Get<ToolStripStatusLabel>("statusLabel").Text); }
 		static BrowserForm[] Windows() { return Ui(() => Application.OpenForms.OfType<BrowserForm>().ToArray()); }
 
-		static void ClickLink(BrowserHarness h, string text, MouseButtons button)
+		static void ClickLink(BrowserHarness h, string text, MouseButtons button, string handler = "OnMouseUp")
 		{
 			Ui(() =>
 			{
 				var view = h.View(h.Browser);
 				var p = view.GetPositionFromCharIndex(view.Text.IndexOf(text) + 1);
-				Call(view, "OnMouseUp", new MouseEventArgs(button, 1, p.X + 1, p.Y + 3, 0));
+				Call(view, handler, new MouseEventArgs(button, 1, p.X + 1, p.Y + 3, 0));
 			});
 		}
 
@@ -168,7 +168,7 @@ namespace Tests.Browser
 		}
 
 		[Fact]
-		public void WorkOfflineCheckSurvivesReopeningTheMenu()
+		public void WorkOfflineLoadsOnlyLocalFilesUntilCleared()
 		{
 			using (var h = new BrowserHarness(Page1))
 			{
@@ -177,9 +177,14 @@ namespace Tests.Browser
 				h.Click("menuFileWorkOffline");
 				h.Select("File");
 				Assert.True(Ui(() => h.Get<MenuItem>("menuFileWorkOffline").Checked));
+				Ui(() => h.Browser.Navigate(Site));
+				Until(() => Status(h).Contains("offline"));
+				Assert.Equal(Url(Page1), h.Browser.LocationUrl);
+				h.Go(Url(Page2));
 				h.Click("menuFileWorkOffline");
 				h.Select("File");
 				Assert.False(Ui(() => h.Get<MenuItem>("menuFileWorkOffline").Checked));
+				h.Go(Site);
 			}
 		}
 
@@ -240,8 +245,9 @@ namespace Tests.Browser
 				ClickTab(h, 1, MouseButtons.Right, 100, 8);
 				var kept = Ui(() => tabs.TabPages[1].Controls[0]);
 				h.ClickStrip("contextMenuCloseOther");
+				Ui(() => Call(h.Form, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.W)));
 				Assert.Same(kept, h.Browser);
-				Assert.False(Ui(() => tabs.Visible));
+				Assert.False(Ui(() => tabs.Visible || h.Form.IsDisposed));
 			}
 		}
 
@@ -342,9 +348,16 @@ namespace Tests.Browser
 				h.ClickStrip("menuCopyLinkAddress");
 				Assert.Equal(Url(Page2), Ui(() => Clipboard.GetText()));
 				Assert.Contains(Url(Page2), Dialogs(() => h.ClickStrip("menuProperties"))[0]);
+				ClickLink(h, "to the site", MouseButtons.Right);
 				var target = Path.Combine(Dir, "target.html");
 				Dialogs(() => h.ClickStrip("menuSaveTargetAs"), d => Save(d, target));
-				Until(() => { try { return File.ReadAllText(target).Contains("Second page"); } catch (IOException) { return false; } });
+				string page = new WebClient().DownloadString(Site + "login");
+				Until(() => { try { return File.ReadAllText(target) == page; } catch (IOException) { return false; } });
+				ClickLink(h, "dead link", MouseButtons.Right);
+				Dialogs(() => h.ClickStrip("menuSaveTargetAs"), d => Save(d, Path.Combine(Dir, "dead.html")));
+				Until(() => Application.OpenForms.Cast<Form>().Any(f => f.Text == "Save As"));
+				Ui(() => Application.OpenForms.Cast<Form>().Single(f => f.Text == "Save As").Close());
+				ClickLink(h, "to two", MouseButtons.Right);
 				Assert.StartsWith("Add Favorite|", Dialogs(() => h.ClickStrip("menuBookmarkLink"))[0]);
 				h.ClickStrip("menuOpenLinkNewTab");
 				Until(() => h.Get<TabControl>("tabContainer").TabPages[1].Text == "Two");
@@ -384,7 +397,10 @@ namespace Tests.Browser
 					h.Click("menuTheme" + items[i]);
 					Assert.Same(themes[i], Ui(() => h.Get<Rebar>("rebarContainer").Theme));
 				}
+				int loads = 0;
+				Ui(() => h.Browser.DownloadBegin += s => loads++);
 				Assert.Contains("Two", Dialogs(() => h.Click("menuToolsPageInfo"))[0]);
+				Assert.Equal(0, Ui(() => loads));
 				Assert.Contains("http://127.0.0.1:8702/", Dialogs(() => h.Click("menuToolsOptions"))[0]);
 				h.Click("menuToolsMessenger");
 				Assert.True(Ui(() => Application.OpenForms.OfType<MainForm>().Any()));
@@ -412,6 +428,10 @@ namespace Tests.Browser
 				Assert.True(Ui(() => !h.Get<ToolStripProgressBar>("progress").Visible && h.Get<ToolStripProgressBar>("progress").Value == 0));
 				Assert.False(Ui(() => h.Get<ToolStripStatusLabel>("security").Visible));
 				Assert.Equal(DateTime.Today.ToString("D"), Ui(() => h.Get<ToolStripStatusLabel>("date").Text));
+				ClickLink(h, "to two", MouseButtons.None, "OnMouseMove");
+				Assert.Equal(Url(Page2), Status(h));
+				ClickLink(h, "First", MouseButtons.None, "OnMouseMove");
+				Assert.Equal("", Status(h));
 			}
 		}
 

@@ -204,6 +204,7 @@ namespace Tests.Messenger
 			MainApp.Instance.MainForm.Close();
 			MainApp.Instance.ShowMainForm();
 			Assert.Equal(10, All(MainApp.Instance.MainForm).OfType<TreeView>().First().Nodes.Count);
+			Assert.Equal(Constants.ONLINE, Status());
 		}
 
 		[Fact]
@@ -274,7 +275,9 @@ namespace Tests.Messenger
 		{
 			SignIn();
 			Idle();
-			bool messenger = false, browser = false;
+			string state = Path.Combine(Application.StartupPath, "BrivoNiaState.xml"), rebar = Path.Combine(Application.StartupPath, "BrivoNia.Rebar.xml");
+			bool messenger = false;
+			Form open = null;
 			var timer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
 			timer.Tick += (s, e) =>
 			{
@@ -288,13 +291,15 @@ namespace Tests.Messenger
 				menu.First(i => i.Text == "Browser").PerformClick();
 				Application.OpenForms.OfType<BrowserForm>().Single().Close();
 				menu.First(i => i.Text == "Browser").PerformClick();
-				browser = Application.OpenForms.OfType<BrowserForm>().Any();
+				open = Application.OpenForms.OfType<BrowserForm>().Single();
+				File.Delete(state);
+				File.Delete(rebar);
 				menu.First(i => i.Text == "Exit").PerformClick();
 			};
 			typeof(MainApp).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
 			timer.Dispose();
 			Assert.True(messenger);
-			Assert.True(browser);
+			Assert.True(open.IsDisposed && File.Exists(state) && File.Exists(rebar));
 			Assert.True(MainApp.Instance.TrayForm.IsDisposed);
 		}
 	}

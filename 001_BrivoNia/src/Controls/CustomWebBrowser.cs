@@ -76,7 +76,7 @@ namespace BrivoNia.Controls
 		public void GoForward() { engine.GoForward(); }
 		public void GoHome() { engine.GoHome(); }
 		public void Stop() { engine.Stop(); }
-		public override void Refresh() { engine.Refresh(); }
+		public new void Refresh() { engine.Refresh(); }
 		public void Print() { engine.Print(); }
 		public void PrintPreview() { engine.PrintPreview(); }
 		public void PageSetup() { engine.PageSetup(); }

@@ -1960,6 +1960,7 @@ namespace BrivoNia.Forms
             CustomWebBrowser browser = DetachFromTabControl(clickedTab);
             tabContainer.TabPages.Clear();
             AttachToSingleBrowserContainer(browser);
+            menuFileCloseTab.Enabled = false;
         }
 
         private void CustomWebBrowser_TitleChange(object sender, TitleChangeEventArgs e)

@@ -20,7 +20,7 @@ namespace BrivoNia.Forms
         private ToolStripButton signOutButton = new ToolStripButton("Sign Out");
         private Button sendButton = new Button();
         private Button commentButton = new Button();
-        private ToolStripStatusLabel status = new ToolStripStatusLabel(Constants.OFFLINE);
+        private ToolStripStatusLabel status = new ToolStripStatusLabel(MainApp.Instance.Online ? Constants.ONLINE : Constants.OFFLINE);
         private Timer treeTimer = new Timer();
 
         public MainForm()

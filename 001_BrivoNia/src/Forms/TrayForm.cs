@@ -31,7 +31,7 @@ namespace BrivoNia.Forms
                 MainApp.Instance.MainForm.SignIn();
             });
             menu.Items.Add("Sign Out", null, delegate { MainApp.Instance.SignOut(); });
-            menu.Items.Add("Exit", null, delegate { this.Close(); });
+            menu.Items.Add("Exit", null, delegate { Application.Exit(); });
             this.notifyIcon.ContextMenuStrip = menu;
             this.notifyIcon.Icon = Icon.FromHandle(Properties.Resources.friend.GetHicon());
             this.notifyIcon.Text = Constants.APP_TITLE;
@@ -56,11 +56,15 @@ namespace BrivoNia.Forms
             this.Hide();
         }
 
-        protected override void OnFormClosed(FormClosedEventArgs e)
+        // Application.Exit disposes the form without its closed events.
+        protected override void Dispose(bool disposing)
         {
-            this.refreshTimer.Stop();
-            this.notifyIcon.Dispose();
-            base.OnFormClosed(e);
+            if (disposing)
+            {
+                this.refreshTimer.Dispose();
+                this.notifyIcon.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }
