@@ -24,11 +24,12 @@ namespace WebStart
 			Config config = new Config();
 			
 			if ( configUrl != null ) {
+				WebResponse response = null;
 			
 				try
 				{
 					WebRequest request = WebRequest.Create(configUrl);
-					WebResponse response = request.GetResponse();
+					response = request.GetResponse();
 					TextReader reader = new StreamReader(response.GetResponseStream());	
 					
 					config = new Config(reader);
@@ -40,6 +41,12 @@ namespace WebStart
 					// version or files.
 					Logger.log(config, e.Message);
 					// NOTE (2005/01/26): Use default middle atstacht in case of exception.
+				}
+				finally
+				{
+					if ( response != null ) {
+						response.Close();
+					}
 				}
 			}
 			

@@ -99,35 +99,43 @@ namespace WebStart
 			Config remoteConfig = Config.CreateRemoteConfig(resourcesUrl + configFileName);
 			Config localConfig = Config.CreateLocalConfig(configFileName);
 			
-			if (remoteConfig.ApplicationVersion != localConfig.ApplicationVersion )
+			try
 			{
-				foreach( string filePath in remoteConfig.FilePaths )
+				if (remoteConfig.ApplicationVersion != localConfig.ApplicationVersion )
 				{
-					SetStatus("Downloading file " + filePath);
-					
-					DownloadFile(filePath);
-				}
-			}
-			else
-			{
-				foreach( string filePath in remoteConfig.FilePaths )
-				{
-					FileInfo remoteFileInfo = remoteConfig.GetFileInfo( filePath );
-					FileInfo localFileInfo = localConfig.GetFileInfo( filePath );
-					
-					if ( localFileInfo == null || localFileInfo.Version != remoteFileInfo.Version )
+					foreach( string filePath in remoteConfig.FilePaths )
 					{
 						SetStatus("Downloading file " + filePath);
-
+					
 						DownloadFile(filePath);
 					}
 				}
-			}
-			
-			SetStatus("Storing versions information");
+				else
+				{
+					foreach( string filePath in remoteConfig.FilePaths )
+					{
+						FileInfo remoteFileInfo = remoteConfig.GetFileInfo( filePath );
+						FileInfo localFileInfo = localConfig.GetFileInfo( filePath );
+					
+						if ( localFileInfo == null || localFileInfo.Version != remoteFileInfo.Version )
+						{
+							SetStatus("Downloading file " + filePath);
 
-			StoreConfig( remoteConfig.ConfigBody );
+							DownloadFile(filePath);
+						}
+					}
+				}
 			
+				SetStatus("Storing versions information");
+
+				StoreConfig( remoteConfig.ConfigBody );
+			}
+			catch( Exception e )
+			{
+				// The stored versions stay as they were, so the next start tries the update again.
+				Logger.log(this, "Update failed", e);
+			}
+
 			SetStatus("Launching " + executePath);
 
 			try
@@ -159,7 +167,7 @@ namespace WebStart
 			}
 
 			WebRequest webRequest = WebRequest.Create(resourcesUrl + filePath);
-			WebResponse webResponse = webRequest.GetResponse();
+			using WebResponse webResponse = webRequest.GetResponse();
 			
 			string fileDirectory = Path.GetDirectoryName(localPath);
 			
@@ -175,7 +183,7 @@ namespace WebStart
 				File.Delete( localPath );
 			}
 
-			FileStream fileStream = File.OpenWrite(localPath);
+			using FileStream fileStream = File.OpenWrite(localPath);
 
 			byte[] buffer = new byte[BUFFER_SIZE];
 

@@ -49,6 +49,8 @@ namespace Tests.WebStart
 					HttpListenerContext c;
 					try { c = listener.GetContext(); } catch { return; }
 					string path = c.Request.Url.AbsolutePath;
+					if (path == "/gone.txt")
+						c.Response.StatusCode = 404;
 					byte[] body = Encoding.UTF8.GetBytes(path == "/version.xml" ? version : "content of " + path);
 					c.Response.OutputStream.Write(body, 0, body.Length);
 					c.Response.Close();
@@ -57,14 +59,18 @@ namespace Tests.WebStart
 
 			string dir = Temp();
 			string old = Directory.GetCurrentDirectory();
+			string first = version;
 			Directory.SetCurrentDirectory(dir);
 			try
 			{
 				SetStatic("resourcesUrl", url);
 				SetStatic("configFileName", "version.xml");
 				SetStatic("executePath", Path.Combine(dir, "missing.exe"));
-				MainForm form = new MainForm();
-				typeof(MainForm).GetMethod("UpdateTask", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+				MethodInfo update = typeof(MainForm).GetMethod("UpdateTask", BindingFlags.NonPublic | BindingFlags.Instance);
+				update.Invoke(new MainForm(), null);
+				// A file the server lacks ends the update without storing the new versions.
+				version = first.Replace("<version>1</version></file></app>", "<version>1</version></file><file><path>gone.txt</path><version>1</version></file></app>");
+				update.Invoke(new MainForm(), null);
 			}
 			finally
 			{
@@ -75,7 +81,7 @@ namespace Tests.WebStart
 			Assert.Equal("content of /a.txt", File.ReadAllText(Path.Combine(dir, "a.txt")));
 			Assert.Equal("content of /sub/b.txt", File.ReadAllText(Path.Combine(dir, "sub", "b.txt")));
 			Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(dir), "x.txt")));
-			Assert.Equal(version, File.ReadAllText(Path.Combine(dir, "version.xml")));
+			Assert.Equal(first, File.ReadAllText(Path.Combine(dir, "version.xml")));
 		}
 
 		[Fact]
