@@ -294,12 +294,13 @@ namespace Tests.Messenger
 				open = Application.OpenForms.OfType<BrowserForm>().Single();
 				File.Delete(state);
 				File.Delete(rebar);
+				File.Delete(Db);
 				menu.First(i => i.Text == "Exit").PerformClick();
 			};
 			typeof(MainApp).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
 			timer.Dispose();
 			Assert.True(messenger);
-			Assert.True(open.IsDisposed && File.Exists(state) && File.Exists(rebar));
+			Assert.True(open.IsDisposed && File.Exists(state) && File.Exists(rebar) && File.Exists(Db));
 			Assert.True(MainApp.Instance.TrayForm.IsDisposed);
 		}
 	}

@@ -51,14 +51,6 @@ namespace BrivoNia.Core
 		}
 
         /// <summary>
-        /// Writes the current data back to the database file when this instance is finalized.
-        /// </summary>
-        ~MainApp()
-        {
-            this.Serialize();
-        }
-        
-        /// <summary>
         /// Created on first access; every later access returns the same object.
         /// </summary>
         public static MainApp Instance
@@ -416,6 +408,9 @@ namespace BrivoNia.Core
                     
                     // The tray form is the main form of the message loop, so closing it ends Run.
                     Application.Run(Instance.TrayForm);
+
+                    // The current data is written back to the database file once the loop ends.
+                    Instance.Serialize();
                 }
             }
             catch (Exception ex)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using BrivoNia.Browser.Events;
@@ -1958,7 +1959,10 @@ namespace BrivoNia.Forms
             // The clicked tab's browser is taken out first. Clearing the remaining pages then
             // leaves only that browser, which returns to single-browser mode.
             CustomWebBrowser browser = DetachFromTabControl(clickedTab);
+            var pages = tabContainer.TabPages.Cast<TabPage>().ToList();
             tabContainer.TabPages.Clear();
+            // The cleared pages are disposed with the browsers they hold.
+            pages.ForEach(page => page.Dispose());
             AttachToSingleBrowserContainer(browser);
             menuFileCloseTab.Enabled = false;
         }
@@ -2301,7 +2305,7 @@ namespace BrivoNia.Forms
             var version = System.Environment.OSVersion.Version;
             // This turns on the tabbed-browsing feature for the whole process, only when the OS
             // version passes this check.
-            if (version.Major >= 5 && version.Minor >= 1 && version.MajorRevision >= 2)
+            if (new Version(version.Major, version.Minor, version.MajorRevision) >= new Version(5, 1, 2))
             {
                 CoInternetSetFeatureEnabled(INTERNETFEATURELIST.FEATURE_TABBED_BROWSING, (int)Consts.SET_FEATURE_ON_PROCESS, true);
             }
@@ -2387,7 +2391,7 @@ namespace BrivoNia.Forms
 
         private void Search()
         {
-            var query = comboSearch.Text.Replace(' ', '+');
+            var query = Uri.EscapeDataString(comboSearch.Text).Replace("%20", "+");
             GetCurrentBrowser().Navigate(searchURL.Replace("${q}", query));
         }
 
@@ -2492,6 +2496,7 @@ namespace BrivoNia.Forms
             CustomWebBrowser browser = (CustomWebBrowser)page.Controls[0];
             page.Controls.RemoveAt(0);
             tabContainer.TabPages.RemoveAt(index);
+            page.Dispose();
             tabContainer.Visible = false;
             return browser;
         }
@@ -2533,8 +2538,9 @@ namespace BrivoNia.Forms
         private void CloseTab(int index)
         {
             var tabPage = tabContainer.TabPages[index];
-            tabPage.Controls.RemoveAt(0);
+            tabPage.Controls[0].Dispose();
             tabContainer.TabPages.RemoveAt(index);
+            tabPage.Dispose();
             // A single remaining tab is folded back into the single-browser container. The tab
             // strip is then hidden and Close Tab is disabled, matching NewTab, which only builds
             // tabs in pairs.

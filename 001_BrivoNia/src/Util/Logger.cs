@@ -146,8 +146,14 @@ namespace BrivoNia.Util
 			// FileMode.Create overwrites any existing file of that name under AppPath.
 			FileStream browserStream = new System.IO.FileStream(MainApp.Instance.AppPath + "\\" + fileName, System.IO.FileMode.Create);
 			TextWriter w = new System.IO.StreamWriter(browserStream);
-			w.Write(content);
-			w.Close();
+			try
+			{
+				w.Write(content);
+			}
+			finally
+			{
+				w.Close();
+			}
 		}
 	}
 }

@@ -21,6 +21,8 @@ namespace BrivoNia.Util.Threads {
 						item = (IWorkItem)queue[0];
 						queue.RemoveAt(0);
 					} else {
+						// Cleared under the lock, so an item added from here on starts a new thread.
+						thread = null;
 						break;
 					}
 				}
@@ -34,10 +36,10 @@ namespace BrivoNia.Util.Threads {
 		public void AddWorkItem(Object workItem) {
 			lock(queue) {
 				queue.Add(workItem);
-			}
-			if(thread == null || !thread.IsAlive) {
-				thread = new Thread(new ThreadStart(this.RunQueue));
-				thread.Start();
+				if(thread == null || !thread.IsAlive) {
+					thread = new Thread(new ThreadStart(this.RunQueue));
+					thread.Start();
+				}
 			}
 		}
 
