@@ -1441,9 +1441,9 @@ namespace BrivoNia.Forms
             this.KeyPreview = true;
             this.Name = "BrowserForm";
             this.Text = "BrivoNia";
-            this.SizeChanged += new System.EventHandler(this.BrowserMain_SizeChanged);
+            this.SizeChanged += new System.EventHandler(this.BrowserForm_SizeChanged);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.BrowserForm_FormClosing);
-            this.Load += new System.EventHandler(this.BrowserMain_Load);
+            this.Load += new System.EventHandler(this.BrowserForm_Load);
             this.menuTabContext.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.singleBrowserContainer)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.rebarContainer)).EndInit();
@@ -1460,7 +1460,7 @@ namespace BrivoNia.Forms
 
         #region Event Handlers
 
-        private void BrowserMain_SizeChanged(object sender, System.EventArgs e)
+        private void BrowserForm_SizeChanged(object sender, System.EventArgs e)
         {
             HandleResize();
         }
@@ -1470,7 +1470,7 @@ namespace BrivoNia.Forms
         /// height. The favorites watcher path is set before the menu is loaded, because loading
         /// reads that path.
         /// </summary>
-        private void BrowserMain_Load(object sender, System.EventArgs e)
+        private void BrowserForm_Load(object sender, System.EventArgs e)
         {
             //Load the rebar state from file
             LoadRebarState();
@@ -1516,7 +1516,7 @@ namespace BrivoNia.Forms
         {
             if ("Search Engines".Equals(e.Button.Name))
             {
-                // Special case 2: this is the custom drawn dropdownbutton
+                // This is the custom drawn dropdownbutton
                 Rectangle rect = e.Renderer.Bounds;
                 // The custom-drawn buttons centre a 16-pixel image vertically. For example, a
                 // button 24 high gives an offset of 4. The Search Engines image sits 6 pixels from
@@ -1775,8 +1775,8 @@ namespace BrivoNia.Forms
 
         private void menuViewFullScreen_Click(object sender, System.EventArgs e)
         {
-            bool fullscremode = menuViewFullScreen.Checked;
-            if (fullscremode)
+            bool fullScreenMode = menuViewFullScreen.Checked;
+            if (fullScreenMode)
             {
                 //change it to normal
                 FormBorderStyle = FormBorderStyle.Sizable;
@@ -1790,7 +1790,7 @@ namespace BrivoNia.Forms
                 FormBorderStyle = FormBorderStyle.None;
                 DesktopBounds = Screen.PrimaryScreen.Bounds;
             }
-            menuViewFullScreen.Checked = !fullscremode;
+            menuViewFullScreen.Checked = !fullScreenMode;
         }
 
 
@@ -1985,7 +1985,7 @@ namespace BrivoNia.Forms
                         Text = e.title + " - " + Constants.APP_TITLE;
                     else
                         Text = Constants.APP_TITLE;
-                    comboLocation.Text = GetCurrentBrowser().LocationUrl.ToString();
+                    comboLocation.Text = GetCurrentBrowser().LocationUrl;
                 }
                 // While tabs exist, every browser sits directly in a TabPage, so its parent can be
                 // cast to set the tab caption.
