@@ -38,12 +38,12 @@ namespace BrivoNia.MySpace {
                         if (allFriendsPage != null) {
                             // Locate the Asp.Net navigation form fields from the source and submit to get the next page
                             Form form = session.WebRobot.GetFormByName(allFriendsPage.GetParameter(Constants.FORM_NAME));
-                            Input.Hidden FAEventTarget = (Input.Hidden) form.GetFieldByName(allFriendsPage.GetParameter(Constants.EVENT_TARGET));
-                            Input.Hidden FAEventArgument = (Input.Hidden) form.GetFieldByName(allFriendsPage.GetParameter(Constants.EVENT_ARGUMENT));
+                            Input.Hidden eventTarget = (Input.Hidden) form.GetFieldByName(allFriendsPage.GetParameter(Constants.EVENT_TARGET));
+                            Input.Hidden eventArgument = (Input.Hidden) form.GetFieldByName(allFriendsPage.GetParameter(Constants.EVENT_ARGUMENT));
                             // Get config out and overwrite
                             Core.Config.MySpaceLink nextPageLink = session.MySpaceConfig.GetLink(Constants.NEXT_PAGE);
-                            FAEventTarget.Value = nextPageLink.ContainedText;
-                            FAEventArgument.Value = nextPageEventArg;
+                            eventTarget.Value = nextPageLink.ContainedText;
+                            eventArgument.Value = nextPageEventArg;
                             // This is important, since the Asp.Net form does multiple postbacks asynchronously
                             Thread.Sleep(2);                        
                             session.WebRobot.SubmitForm(form);
@@ -91,8 +91,8 @@ namespace BrivoNia.MySpace {
             return nextPage;
         }
 
-        private string getValue(string test, string pattern) {
-            Match match = Regex.Match(test, pattern);
+        private string getValue(string input, string pattern) {
+            Match match = Regex.Match(input, pattern);
             string result;
             if (match.Success && match.Groups.Count > 1) {
                 result = match.Groups[1].Value;

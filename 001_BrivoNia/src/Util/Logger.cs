@@ -144,8 +144,8 @@ namespace BrivoNia.Util
 		public static void SaveToFile(string fileName, string content)
 		{
 			// FileMode.Create overwrites any existing file of that name under AppPath.
-			FileStream browserStream = new System.IO.FileStream(MainApp.Instance.AppPath + "\\" + fileName, System.IO.FileMode.Create);
-			TextWriter w = new System.IO.StreamWriter(browserStream);
+			FileStream fileStream = new System.IO.FileStream(MainApp.Instance.AppPath + "\\" + fileName, System.IO.FileMode.Create);
+			TextWriter w = new System.IO.StreamWriter(fileStream);
 			try
 			{
 				w.Write(content);
