@@ -24,8 +24,7 @@ namespace BrivoNia.Util
             cs.Close();
             
             // Return data in array form
-            byte[] encryptedData = ms.ToArray();
-            return encryptedData;
+            return ms.ToArray();
         }
 
         public static string Encrypt(string clearText, string password) {
@@ -53,8 +52,7 @@ namespace BrivoNia.Util
             cs.Close();
 
             // Return data in array form
-            byte[] decryptedData = ms.ToArray();
-            return decryptedData;
+            return ms.ToArray();
         }
 
         public static string Decrypt(string cipherText, string password) {
