@@ -1,4 +1,4 @@
-// Stand-in for the social site part 001 drives: sign-in, homepage, a paged friends list with an ASP.NET-style
+// Stand-in for the social site the client drives: sign-in, homepage, a paged friends list with an ASP.NET-style
 // postback pager, send-message, comment and profile-edit pages, kept in memory and seeded from members.xml.
 // Start: mono SiteServer.exe 8702 members.xml
 using System;
