@@ -2538,8 +2538,8 @@ namespace BrivoNia.Forms
         private void CloseTab(int index)
         {
             var tabPage = tabContainer.TabPages[index];
-            tabPage.Controls[0].Dispose();
             tabContainer.TabPages.RemoveAt(index);
+            // The closed page is disposed with the browser it holds.
             tabPage.Dispose();
             // A single remaining tab is folded back into the single-browser container. The tab
             // strip is then hidden and Close Tab is disabled, matching NewTab, which only builds
