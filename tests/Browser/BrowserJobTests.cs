@@ -134,6 +134,7 @@ namespace Tests.Browser
 				Assert.Same(first, Ui(() => tabs.TabPages[0].Controls[0]));
 				Assert.Equal(1, Ui(() => tabs.SelectedIndex));
 				Until(() => tabs.TabPages[0].Text == "One" && tabs.TabPages[1].Text == "about:blank");
+				Ui(() => h.Form.ActiveControl = h.Browser);
 				h.Click("menuFileCloseTab");
 				Assert.True(Ui(() => h.Get<PictureBox>("singleBrowserContainer").Visible && !tabs.Visible && !h.Get<MenuItem>("menuFileCloseTab").Enabled));
 				Assert.Same(first, h.Browser);

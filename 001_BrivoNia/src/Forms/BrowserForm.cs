@@ -2538,8 +2538,10 @@ namespace BrivoNia.Forms
         private void CloseTab(int index)
         {
             var tabPage = tabContainer.TabPages[index];
+            // The browser goes first: removing a page that still holds the focused browser makes the
+            // tab control, which then gets the focus, read the removed page as its selected tab.
+            tabPage.Controls[0].Dispose();
             tabContainer.TabPages.RemoveAt(index);
-            // The closed page is disposed with the browser it holds.
             tabPage.Dispose();
             // A single remaining tab is folded back into the single-browser container. The tab
             // strip is then hidden and Close Tab is disabled, matching NewTab, which only builds
