@@ -43,7 +43,10 @@ namespace IEEngine
 		public event NavigateErrorHandler NavigateError;
 		public event ShowContextMenuHandler ShowContextMenu;
 
-		readonly SynchronizationContext ui;
+		// Mono's WindowsFormsSynchronizationContext posts to the process's first UI thread: a control made
+		// on each UI thread carries the engine's notifications to the thread that made the browser.
+		[ThreadStatic] static Control threadControl;
+		readonly Control ui;
 		readonly List<string> travelLog = new List<string>();
 		readonly ContextMenu defaultMenu = new ContextMenu();
 		readonly PrintDocument printDocument = new PrintDocument();
@@ -59,7 +62,12 @@ namespace IEEngine
 
 		public WebBrowserEngine()
 		{
-			ui = SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
+			if (threadControl == null)
+			{
+				threadControl = new Control();
+				threadControl.CreateControl();
+			}
+			ui = threadControl;
 			ReadOnly = true;
 			HideSelection = false;
 			BackColor = SystemColors.Window;
@@ -114,7 +122,7 @@ namespace IEEngine
 		// Runs an engine notification on the UI thread, unless a newer load has begun since.
 		void Post(int id, Action action)
 		{
-			ui.Post(_ => { if (id == loadId && !IsDisposed) action(); }, null);
+			ui.BeginInvoke(new Action(() => { if (id == loadId && !IsDisposed) action(); }));
 		}
 
 		void Load(string url, int step)
@@ -399,7 +407,7 @@ namespace IEEngine
 					ThreadPool.QueueUserWorkItem(_ =>
 					{
 						try { using (var client = new WebClient()) client.DownloadFile(url, file); }
-						catch (Exception ex) { ui.Post(x => MessageBox.Show(this, ex.Message, "Save As"), null); }
+						catch (Exception ex) { ui.BeginInvoke(new Action(() => MessageBox.Show(this, ex.Message, "Save As"))); }
 					});
 				}
 		}
